@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using SharpCompress;
+using System.IO;
+using SharpCompress.Archive;
+using SharpCompress.Common;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace AutoWinRarZip
+{
+    class Dirs
+    {
+        public string spath;
+        public string dpath;
+        public bool active;
+        public bool work = false;
+        public string finish = "";
+        public string begin = "";
+        public bool deleteArchive = true;
+        public long FileSize = 0;
+        public string FileName = "无";
+        public FileSystemWatcher fw;
+        public bool make_root=false;
+        public List<String> log = new List<String>();
+        public List<int> order = new List<int>();
+        private string accept_file = "";
+        public string root = "";
+
+        public Dirs(string sspath,string ddpath,bool del,bool act,bool m_r)
+        {
+            spath = sspath;
+            dpath = ddpath;
+            deleteArchive = del;
+            make_root = m_r;
+            active = act;
+            fw = new FileSystemWatcher(spath, "*.*");
+            fw.IncludeSubdirectories = true;
+            fw.EnableRaisingEvents = true;
+            fw.NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName | NotifyFilters.Size | NotifyFilters.Attributes;
+
+            fw.Changed += new FileSystemEventHandler(fw_Changed);
+        }
+
+        public void Call(string param1)
+        {
+            FileStream fs = null;
+            while (fs == null)
+            {
+                try
+                {
+                    fs = File.Open(param1, FileMode.Open, FileAccess.Write);
+
+                }
+                catch
+                {
+                    
+                }
+            }
+            fs.Close();
+            IArchive archive = ArchiveFactory.Open(param1);
+            
+            
+
+
+            try
+            {
+                while (work)
+                {
+                    Thread.Sleep(1000);
+                }
+                work = true;
+                begin = param1;
+                int i = 0;
+               
+                foreach (IArchiveEntry entry in archive.Entries)
+                {
+                    i++;
+                    if (i == 1 && !entry.IsDirectory && make_root)
+                    {
+                        Directory.CreateDirectory(dpath + "\\" + Path.GetFileNameWithoutExtension(param1));
+                        root = "\\" + Path.GetFileNameWithoutExtension(param1);
+                    }
+                    log.Add(entry.FilePath);
+                    if (!entry.IsDirectory && !entry.IsEncrypted)
+                    {
+                        FileSize = entry.Size;
+                        FileName = entry.FilePath;
+                        if (entry.FilePath.EndsWith(".zip") || entry.FilePath.EndsWith(".rar") || entry.FilePath.EndsWith(".gz") || entry.FilePath.EndsWith(".iso") || entry.FilePath.EndsWith(".tar"))
+                        {
+                            entry.WriteToDirectory(spath, ExtractOptions.Overwrite);
+                        }
+                        else
+                        {
+                            entry.WriteToDirectory(dpath + root, ExtractOptions.ExtractFullPath | ExtractOptions.Overwrite);
+                        }
+                        
+                    }
+                }
+                finish = param1;
+                work = false;
+                root = "";
+                archive.Dispose();
+                archive = null;
+                if (deleteArchive) File.Delete(param1);
+                accept_file = "";
+            }
+            catch(Exception e)
+            {
+                MessageBox.Show("解压缩时错误 '"+e.Message);
+                finish = param1;
+                work = false;
+                root = "";
+                if (archive != null)
+                    archive.Dispose();
+                archive = null;
+                accept_file = "";
+            }
+        }
+
+        private void fw_Changed(object sender, FileSystemEventArgs e)
+        {
+            try
+            {
+
+                if ((e.FullPath.EndsWith(".zip") || e.FullPath.EndsWith(".rar") || e.FullPath.EndsWith(".gz") || e.FullPath.EndsWith(".iso") || e.FullPath.EndsWith(".tar")) && active)
+                {
+                    if (accept_file != e.FullPath)
+                    {
+                        accept_file = e.FullPath;
+                        ThreadStart d;
+                        d = delegate()
+                        {
+                            Call(e.FullPath); 
+                        };
+                        Thread t = new Thread(d);
+                        t.Start();
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+        }
+        public void Close()
+        {
+            fw.Dispose();
+            fw = null;
+        }
+    }
+}
