@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SharpCompress;
 using System.IO;
-using SharpCompress.Archive;
+using SharpCompress.Archives;
 using SharpCompress.Common;
 using System.Threading;
 using System.Windows.Forms;
@@ -58,13 +58,14 @@ namespace AutoWinRarZip
                 }
             }
             fs.Close();
-            IArchive archive = ArchiveFactory.Open(param1);
+            IArchive archive = null;
             
             
 
 
             try
             {
+                archive = ArchiveFactory.Open(param1);
                 while (work)
                 {
                     Thread.Sleep(1000);
@@ -81,18 +82,18 @@ namespace AutoWinRarZip
                         Directory.CreateDirectory(dpath + "\\" + Path.GetFileNameWithoutExtension(param1));
                         root = "\\" + Path.GetFileNameWithoutExtension(param1);
                     }
-                    log.Add(entry.FilePath);
+                    log.Add(entry.Key);
                     if (!entry.IsDirectory && !entry.IsEncrypted)
                     {
                         FileSize = entry.Size;
-                        FileName = entry.FilePath;
-                        if (entry.FilePath.EndsWith(".zip") || entry.FilePath.EndsWith(".rar") || entry.FilePath.EndsWith(".gz") || entry.FilePath.EndsWith(".iso") || entry.FilePath.EndsWith(".tar"))
+                        FileName = entry.Key;
+                        if (entry.Key.EndsWith(".zip") || entry.Key.EndsWith(".rar") || entry.Key.EndsWith(".gz") || entry.Key.EndsWith(".iso") || entry.Key.EndsWith(".tar"))
                         {
-                            entry.WriteToDirectory(spath, ExtractOptions.Overwrite);
+                            entry.WriteToDirectory(spath, new ExtractionOptions { Overwrite = true });
                         }
                         else
                         {
-                            entry.WriteToDirectory(dpath + root, ExtractOptions.ExtractFullPath | ExtractOptions.Overwrite);
+                            entry.WriteToDirectory(dpath + root, new ExtractionOptions { ExtractFullPath = true, Overwrite = true });
                         }
                         
                     }
