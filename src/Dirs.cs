@@ -65,12 +65,15 @@ namespace AutoWinRarZip
 
             try
             {
-                archive = ArchiveFactory.Open(param1);
-                while (work)
+                lock (this)
                 {
-                    Thread.Sleep(1000);
+                    while (work)
+                    {
+                        Thread.Sleep(1000);
+                    }
+                    work = true;
                 }
-                work = true;
+                archive = ArchiveFactory.Open(param1);
                 begin = param1;
                 int i = 0;
                
