@@ -42,14 +42,14 @@ namespace AutoWinRarZip
             fw.Changed += new FileSystemEventHandler(fw_Changed);
         }
 
-        public void Call(string param1)
+        public void Extract(string file)
         {
             FileStream fs = null;
             while (fs == null)
             {
                 try
                 {
-                    fs = File.Open(param1, FileMode.Open, FileAccess.Write);
+                    fs = File.Open(file, FileMode.Open, FileAccess.Write);
 
                 }
                 catch
@@ -73,8 +73,8 @@ namespace AutoWinRarZip
                     }
                     work = true;
                 }
-                archive = ArchiveFactory.Open(param1);
-                begin = param1;
+                archive = ArchiveFactory.Open(file);
+                begin = file;
                 int i = 0;
                
                 foreach (IArchiveEntry entry in archive.Entries)
@@ -82,8 +82,8 @@ namespace AutoWinRarZip
                     i++;
                     if (i == 1 && !entry.IsDirectory && make_root)
                     {
-                        Directory.CreateDirectory(dpath + "\\" + Path.GetFileNameWithoutExtension(param1));
-                        root = "\\" + Path.GetFileNameWithoutExtension(param1);
+                        Directory.CreateDirectory(dpath + "\\" + Path.GetFileNameWithoutExtension(file));
+                        root = "\\" + Path.GetFileNameWithoutExtension(file);
                     }
                     log.Add(entry.Key);
                     if (!entry.IsDirectory && !entry.IsEncrypted)
@@ -101,18 +101,18 @@ namespace AutoWinRarZip
                         
                     }
                 }
-                finish = param1;
+                finish = file;
                 work = false;
                 root = "";
                 archive.Dispose();
                 archive = null;
-                if (deleteArchive) File.Delete(param1);
+                if (deleteArchive) File.Delete(file);
                 accept_file = "";
             }
             catch(Exception e)
             {
                 MessageBox.Show("解压缩时错误 '"+e.Message);
-                finish = param1;
+                finish = file;
                 work = false;
                 root = "";
                 if (archive != null)
@@ -135,7 +135,7 @@ namespace AutoWinRarZip
                         ThreadStart d;
                         d = delegate()
                         {
-                            Call(e.FullPath); 
+                            Extract(e.FullPath); 
                         };
                         Thread t = new Thread(d);
                         t.Start();
