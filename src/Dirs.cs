@@ -132,8 +132,7 @@ namespace AutoWinRarZip
                     if (accept_file != e.FullPath)
                     {
                         accept_file = e.FullPath;
-                        ThreadStart d;
-                        d = delegate()
+                        ThreadStart d = delegate()
                         {
                             Extract(e.FullPath); 
                         };
