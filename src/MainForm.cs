@@ -69,7 +69,7 @@ namespace AutoWinRarZip
 
         private void button4_Click(object sender, EventArgs e)
         {
-            string file = pref.outFilename("载入列表", listFilter);
+            string file = pref.openFilename("载入列表", listFilter);
             if (file != null) LoadList(file);
         }
 

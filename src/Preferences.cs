@@ -9,7 +9,7 @@ namespace AutoWinRarZip
         /// <summary>
         ///  return open filename
         /// </summary>
-        public string outFilename(string caption, string filter)
+        public string openFilename(string caption, string filter)
         {
             var dlg1 = new OpenFileDialog();
             dlg1.Title = caption;
@@ -50,8 +50,7 @@ namespace AutoWinRarZip
             dlg2.ShowNewFolderButton = true;
             dlg2.Description = caption;
             dlg2.ShowDialog(parentForm);
-            string sectName = dlg2.SelectedPath;
-            return sectName;
+            return dlg2.SelectedPath;
         }
     }
 }
